@@ -11,9 +11,9 @@ public enum AudioChannel
     Bgm00,
     Bgm01,
     /// <summary>
-    /// Count is the channel total, so it must stay last.
+    /// Max is the channel total, so it must stay last.
     /// </summary>
-    Count,
+    Max,
 }
 
 /// <summary>

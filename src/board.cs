@@ -468,7 +468,7 @@ public class board : MonoBehaviour {
 				continue;
 			// Photos still in their first drop do not count, so dropCnt == 0 with photos present
 			// means only freshly dropped ones remain.
-			if (ps.status != photo.PhotoStatus.First)
+			if (ps.status != photo.PhotoStatus.FirstDrop)
 				dropCnt++;
 
 			cellPhotoPos [ps.CellX, ps.CellY] = ps;
@@ -703,7 +703,7 @@ public class board : MonoBehaviour {
 	private int CountAllPhoto() {
 		int cnt = 0;
 		foreach (photo ps in m_photos) {
-			if (ps.status == photo.PhotoStatus.Drop || ps.status == photo.PhotoStatus.First || ps.status == photo.PhotoStatus.User)
+			if (ps.status == photo.PhotoStatus.Drop || ps.status == photo.PhotoStatus.FirstDrop || ps.status == photo.PhotoStatus.User)
 				cnt++;
 		}
 		return cnt;
@@ -723,7 +723,7 @@ public class board : MonoBehaviour {
 
 	private bool isExistPhotoFirstDrop() {
 		foreach (photo ps in m_photos) {
-			if (ps.status == photo.PhotoStatus.First)
+			if (ps.status == photo.PhotoStatus.FirstDrop)
 				return true;
 		}
 		return false;
