@@ -51,7 +51,7 @@ namespace UnityEngine
 		// Prefs are read from and written to this file; without one they live in memory only.
 		public static void SetPrefsFile( string path ) { PlayerPrefs.Open( path ); }
 
-		// Destroys every object, kept ones too, and loads the named scene at once.
+		// Destroys every object, kept ones too, clears time and input, and loads the named scene at once.
 		public static void Start( string scene )
 		{
 			foreach( GameObject go in s_objects.ToArray() ) {
@@ -60,6 +60,9 @@ namespace UnityEngine
 			s_destroyQueue.Clear();
 			s_nextScene = null;
 			Time.timeScale = 1f;
+			Input.s_button = Input.s_buttonPrev = false;
+			Input.s_keys.Clear();
+			Input.s_keysPrev.Clear();
 			Load( scene );
 		}
 
