@@ -130,10 +130,12 @@ public class RoundTests : Play
 		Run( "wait 51" );
 		Assert.Equal( "game00_text06", Sprite( "SpriteText" ) );
 		Assert.Contains( "music time_limit", Output );
+		Find<point>( "Point" ).AddPoint( 1000000 );
+		Assert.Equal( "game00_text05", Sprite( "SpriteText" ) );
 		Run( "wait 10" );
 		Assert.Contains( "sound game_end", Output );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "Try" ) );
-		Assert.NotNull( SystemGlobals.ResultSetting );
+		Assert.True( SystemGlobals.ResultSetting.Score >= 1000000 );
 		WaitFor( "scene sceneResult" );
 		Assert.Contains( "scene sceneResult", Output );
 	}
@@ -204,7 +206,8 @@ public class RoundTests : Play
 		Run( "click ImageButtonNext" );
 		Assert.True( Shown( "SpriteTextLevelUpNewStory" ) );
 		Assert.Equal( "result00_num01_01", Sprite( "SpriteBigAppleN1" ) );
-		Assert.True( Shown( "ImageButtonRead" ) );
 		Assert.Contains( "sound result_levelup", Output );
+		Run( "click ImageButtonRead" );
+		Assert.Contains( "error: scene sceneBookTop is not in the build", Output );
 	}
 }
