@@ -49,7 +49,8 @@ public static class Shell
 			Frames( (int)Math.Round( Number( a[1] ) * 60f ) );
 			break;
 		case "click":
-			if( !UICamera.Tap( GameObject.Find( a[1] ) ) ) Console.WriteLine( a[1] + ": no active object with an enabled collider" );
+			string name = string.Join( " ", a.Skip( 1 ) );
+			if( !UICamera.Tap( GameObject.Find( name ) ) ) Console.WriteLine( name + ": no active object with an enabled collider" );
 			Frames( 1 );
 			break;
 		case "swipe":
@@ -78,7 +79,7 @@ public static class Shell
 			Frames( 1 );
 			break;
 		case "show":
-			Show( a.Length > 1 ? a[1] : null );
+			Show( a.Length > 1 ? string.Join( " ", a.Skip( 1 ) ) : null );
 			break;
 		default:
 			Console.WriteLine( "unknown command " + a[0] );

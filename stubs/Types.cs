@@ -67,7 +67,7 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum ScreenOrientation { Unknown, Portrait }
+	public enum ScreenOrientation { Portrait }
 
 	[AttributeUsage( AttributeTargets.Class )]
 	public class AddComponentMenuAttribute : Attribute { public AddComponentMenuAttribute( string menu ) { } }
