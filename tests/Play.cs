@@ -114,7 +114,8 @@ public abstract class Play
 	// Clears pairs until the whole board is cleared and dealt anew.
 	protected void ClearBoard()
 	{
-		for( int clears = Count( "sound photo_all_erase" ); Count( "sound photo_all_erase" ) == clears; ) {
+		int clears = Count( "sound photo_all_erase" );
+		for( int i = 0; i < 200 && Count( "sound photo_all_erase" ) == clears; i++ ) {
 			List<photo> pair = PairOfKind();
 			if( pair != null ) ClearPair( pair ); else Host.Frame();
 		}

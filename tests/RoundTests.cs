@@ -86,7 +86,7 @@ public class RoundTests : Play
 	public void Round_AFullGaugeStartsTenSecondsOfFeverWithTheFeverPhoto()
 	{
 		StartRound();
-		while( Sprite( "SpriteFeverGauge" ) != "game00_fevergauge01" ) ClearBoard();
+		for( int i = 0; i < 8 && Sprite( "SpriteFeverGauge" ) != "game00_fevergauge01"; i++ ) ClearBoard();
 		Assert.StartsWith( "game00_cl_fever00", Sprite( "SpriteLion" ) );
 		Assert.Equal( 2, Photos().Count( p => p.KindNo == 99 ) );
 
