@@ -19,6 +19,7 @@ public abstract class Play
 	protected Play()
 	{
 		Console.SetOut( m_output );
+		// Defaults in memory and nothing saved, as on a first start.
 		Host.SetPrefsFile( null );
 		SystemGlobals.resetUserData();
 		SystemGlobals.forceScore500k = false;
