@@ -44,9 +44,7 @@ public class lion : MonoBehaviour {
 	}
 
 	void UpdateNormal(){
-		// Uses if rather than while, so a long frame can leave the counter above 1, and the mascot
-		// then shows the b image until it catches up.
-		if (timeCounter > 1) {
+		while (timeCounter > 1) {
 			timeCounter--;
 		}
 

@@ -306,10 +306,6 @@ public class photo : MonoBehaviour
 						m_board.SequenceSelectAllOK();
 					}
 				};
-				if( m_status == PhotoStatus.FirstDrop )
-				{
-					m_board.SequenceSelectAllOK();
-				}
 				m_status = PhotoStatus.User;
 				transform.localPosition = new_pos;
 			}
