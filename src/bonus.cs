@@ -29,23 +29,23 @@ public class bonus : MonoBehaviour {
 		GameObject obj;
 
 		obj = GameObject.Find ("SpriteClearBonusFrame");
-		m_sprite = (UISprite)obj.GetComponent<UISprite>();
+		m_sprite = obj.GetComponent<UISprite>();
 
 		obj = GameObject.Find ("SpriteClearBonusN1");
-		m_num1 = (UISprite)obj.GetComponent<UISprite>();
+		m_num1 = obj.GetComponent<UISprite>();
 		obj = GameObject.Find ("SpriteClearBonusN2");
-		m_num2 = (UISprite)obj.GetComponent<UISprite>();
+		m_num2 = obj.GetComponent<UISprite>();
 		obj = GameObject.Find ("SpriteClearBonusN3");
-		m_num3 = (UISprite)obj.GetComponent<UISprite>();
+		m_num3 = obj.GetComponent<UISprite>();
 		obj = GameObject.Find ("SpriteClearBonusN4");
-		m_num4 = (UISprite)obj.GetComponent<UISprite>();
+		m_num4 = obj.GetComponent<UISprite>();
 		obj = GameObject.Find ("SpriteClearBonusN5");
-		m_num5 = (UISprite)obj.GetComponent<UISprite>();
+		m_num5 = obj.GetComponent<UISprite>();
 		obj = GameObject.Find ("SpriteClearBonusC1");
-		m_numC = (UISprite)obj.GetComponent<UISprite>();
+		m_numC = obj.GetComponent<UISprite>();
 
 		obj = GameObject.Find ("SpriteClearLion");
-		m_lion = (UISprite)obj.GetComponent<UISprite>();
+		m_lion = obj.GetComponent<UISprite>();
 
 		// Hidden until PopUp; the lion sprite stays hidden until PopUp sets every sprite back to
 		// 1.
@@ -170,7 +170,7 @@ public class bonus : MonoBehaviour {
 		SetTweenPosition (m_lion.gameObject, 0.13f, new Vector3(0f, -368f, 0f), true );
 		SetTweenScale (gameObject, 0.13f, 1.1f, false );
 
-		point p = (point)GameObject.Find ("Point").GetComponent<point> ();
+		point p = GameObject.Find ("Point").GetComponent<point> ();
 		// Fever doubles the points added, while the digits show the unscaled value.
 		p.AddPoint( m_point * (m_fever?2:1) );
 

@@ -56,13 +56,13 @@ public class cellpoint : MonoBehaviour {
 		m_point = point;
 
 		m_nums = this.transform.Find ("CellPointNum").gameObject;
-		m_num1 = (UISprite)this.transform.Find ("CellPointNum/SpriteCellPointNum1").GetComponent<UISprite>();
-		m_num2 = (UISprite)this.transform.Find ("CellPointNum/SpriteCellPointNum2").GetComponent<UISprite>();
-		m_num3 = (UISprite)this.transform.Find ("CellPointNum/SpriteCellPointNum3").GetComponent<UISprite>();
-		m_num4 = (UISprite)this.transform.Find ("CellPointNum/SpriteCellPointNum4").GetComponent<UISprite>();
+		m_num1 = this.transform.Find ("CellPointNum/SpriteCellPointNum1").GetComponent<UISprite>();
+		m_num2 = this.transform.Find ("CellPointNum/SpriteCellPointNum2").GetComponent<UISprite>();
+		m_num3 = this.transform.Find ("CellPointNum/SpriteCellPointNum3").GetComponent<UISprite>();
+		m_num4 = this.transform.Find ("CellPointNum/SpriteCellPointNum4").GetComponent<UISprite>();
 
-		m_bonus = (UISprite)this.transform.Find ("SpriteCellPointFever").GetComponent<UISprite>();
-		m_balloon = (UISprite)this.transform.Find ("SpriteCellPointBalloon").GetComponent<UISprite>();
+		m_bonus = this.transform.Find ("SpriteCellPointFever").GetComponent<UISprite>();
+		m_balloon = this.transform.Find ("SpriteCellPointBalloon").GetComponent<UISprite>();
 
 		m_num1.depth = 200;
 		m_num2.depth = 200;
@@ -148,7 +148,7 @@ public class cellpoint : MonoBehaviour {
 		v.y = 0f;
 		TweenPosition.Begin( m_nums.gameObject, 0.13333334f, v );
 
-		point p = (point)GameObject.Find ("Point").GetComponent<point> ();
+		point p = GameObject.Find ("Point").GetComponent<point> ();
 		// Points are added when the rise ends, not when the pop-up is created; fever doubles them.
 		p.AddPoint( m_point * (m_fever?2:1) );
 	}

@@ -18,8 +18,8 @@ public class celltimebonus : MonoBehaviour {
 	}
 
 	public void Init( GameObject parent, Vector3 pos ){
-		m_balloon = this.transform.FindChild ("SpriteBalloon").GetComponent<UISprite> () as UISprite;
-		m_watch = this.transform.FindChild ("SpriteWatch").GetComponent<UISprite> () as UISprite;
+		m_balloon = this.transform.FindChild ("SpriteBalloon").GetComponent<UISprite> ();
+		m_watch = this.transform.FindChild ("SpriteWatch").GetComponent<UISprite> ();
 
 		m_balloon.depth = 200;
 		m_watch.depth = 200;
@@ -29,7 +29,7 @@ public class celltimebonus : MonoBehaviour {
 		this.transform.localScale = new Vector3( 1f, 1f, 1f );
 
 
-		time t00 = (time)GameObject.Find ("SpriteTimeGauge").GetComponent<time> ();
+		time t00 = GameObject.Find ("SpriteTimeGauge").GetComponent<time> ();
 
 		m_tgtPos = new Vector3 ( t00.GetBarTopX(), -436f, 0f );
 

@@ -14,7 +14,7 @@ public class droptimer : MonoBehaviour {
 	private bool m_running = true;
 
 	void Start () {
-		m_sprite = (UISprite)this.gameObject.GetComponent<UISprite>();
+		m_sprite = this.gameObject.GetComponent<UISprite>();
 		m_sprite.alpha = 0f;
 	}
 

@@ -14,10 +14,10 @@ public class fever : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_gauge = (UISprite)GameObject.Find ("SpriteFeverGauge").GetComponent<UISprite> ();
-		m_apple = (UISprite)GameObject.Find ("SpriteFeverMark").GetComponent<UISprite> ();
+		m_gauge = GameObject.Find ("SpriteFeverGauge").GetComponent<UISprite> ();
+		m_apple = GameObject.Find ("SpriteFeverMark").GetComponent<UISprite> ();
 		m_gauge.transform.localScale = new Vector3 (0, 30, 1);
-		m_board = GameObject.Find( "SpriteBack" ).GetComponent<board> () as board;
+		m_board = GameObject.Find( "SpriteBack" ).GetComponent<board> ();
 	}
 
 	public void Set( float gauge, bool fever ){

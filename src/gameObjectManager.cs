@@ -35,13 +35,13 @@ public class gameObjectManager : MonoBehaviour {
 
 			for( int i=0; i<52; i++ ){
 				GameObject go = (GameObject)Instantiate( photoPrefab );
-				photo p = (photo)go.GetComponent<photo>();
+				photo p = go.GetComponent<photo>();
 				m_photos.Add( p );
 				go.SetActive( false );
 			}
 			for( int i=0; i<22; i++ ){
 				GameObject go = (GameObject)Instantiate( cellpointPrefab );
-				cellpoint p = (cellpoint)go.GetComponent<cellpoint>();
+				cellpoint p = go.GetComponent<cellpoint>();
 				m_cellpoints.Add( p );
 				go.SetActive( false );
 			}
@@ -69,7 +69,7 @@ public class gameObjectManager : MonoBehaviour {
 		// A new instance is left active and is added to the pool for reuse once it deactivates.
 		if (p == null) {
 			GameObject go = (GameObject)Instantiate( photoPrefab );
-			p = (photo) go.GetComponent<photo>();
+			p = go.GetComponent<photo>();
 			m_photos.Add( p );
 		}
 		return p;
@@ -92,7 +92,7 @@ public class gameObjectManager : MonoBehaviour {
 		}
 		if (c == null) {
 			GameObject go = (GameObject)Instantiate( cellpointPrefab );
-			c = (cellpoint) go.GetComponent<cellpoint>();
+			c = go.GetComponent<cellpoint>();
 			m_cellpoints.Add( c );
 		}
 		return c;

@@ -40,7 +40,7 @@ public class lion : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		m_lion = (UISprite)this.GetComponent<UISprite>();
+		m_lion = this.GetComponent<UISprite>();
 	}
 
 	void UpdateNormal(){

@@ -16,7 +16,7 @@ public class pauseButton : MonoBehaviour {
 
 	void OnClick(){
 		LionAudio.PlaySE ("se_01");
-		pauseSystem p = GameObject.Find( "SpriteBack" ).GetComponent<pauseSystem> () as pauseSystem;
+		pauseSystem p = GameObject.Find( "SpriteBack" ).GetComponent<pauseSystem> ();
 		p.Pause (true);
 	}
 }

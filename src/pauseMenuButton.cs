@@ -20,7 +20,7 @@ public class pauseMenuButton : MonoBehaviour {
 			trans.localPosition = new Vector3(0f, 0f, 0f);
 
 			LionAudio.PlaySE ("se_01");
-			pauseSystem p = GameObject.Find( "SpriteBack" ).GetComponent<pauseSystem> () as pauseSystem;
+			pauseSystem p = GameObject.Find( "SpriteBack" ).GetComponent<pauseSystem> ();
 			p.Pause (false);
 		}
 

@@ -14,7 +14,7 @@ public class pauseSystem : MonoBehaviour {
 			m_pauseButton = p;
 		}
 
-		board b = GameObject.Find( "SpriteBack" ).GetComponent<board> () as board;
+		board b = GameObject.Find( "SpriteBack" ).GetComponent<board> ();
 
 		// Phase guards make duplicate pause or resume requests do nothing. timeScale 0 stops
 		// deltaTime-based timers, while frame-counted animation such as the fever spin relies on

@@ -123,7 +123,7 @@ public class resultScore : MonoBehaviour {
 		int[] work = new int[digitCnt];
 		// Mathf.Pow works in float. At 9 digits, 10^9 is still exact and fits in an int, but 10 or
 		// more digits would overflow the cast.
-		int maxNum = (int)Mathf.Pow( 10.0f, (float)digitCnt ) - 1 ;
+		int maxNum = (int)Mathf.Pow( 10.0f, digitCnt ) - 1 ;
 		
 		if( num > maxNum ){
 			num = maxNum;

@@ -52,7 +52,7 @@ public class top : MonoBehaviour
 			if( hint >= 0 ) {
 				UISprite hintsprite = GameObject.Find( "SpriteHint" ).GetComponent( "UISprite" ) as UISprite;
 				// The hint index is 0..2 here, so a single digit is enough.
-				hintsprite.spriteName = string.Format( "hint00_window0{0}", (int)hint );
+				hintsprite.spriteName = string.Format( "hint00_window0{0}", hint );
 
 				SetToppageMode( TopMode.Hint );
 			} else {

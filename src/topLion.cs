@@ -65,6 +65,6 @@ public class topLion : MonoBehaviour
 
 		m_sprite.spriteName = string.Format( "top00_camelion00{0}", lastdata.spriteid );
 		// Base position (144, -40) plus the keyframe offset.
-		m_sprite.transform.localPosition = new Vector3( (float)(144 + lastdata.x), (float)(-40 + lastdata.y), 0f );
+		m_sprite.transform.localPosition = new Vector3( 144 + lastdata.x, -40 + lastdata.y, 0f );
 	}
 }
