@@ -3,14 +3,14 @@ using UnityEngine;
 public class LionAudio
 {
     const float MAX_VOLUME_BGM = 0.5f;
-    const float SE_VOLUME_BGM = 0.5f;
+    const float MAX_VOLUME_SE = 0.5f;
 
     static string m_currentBGM = string.Empty;
 
     public static void ResetMainBgmVolume()
     {
         // BGM volume is half the user setting, e.g. 0.8 gives 0.4.
-        var volume = SystemGlobals.UserBgmVolume * 0.5f;
+        var volume = SystemGlobals.UserBgmVolume * MAX_VOLUME_BGM;
         AudioManager.Volume(AudioChannel.Bgm00, volume, 0.0f);
     }
 
@@ -29,14 +29,14 @@ public class LionAudio
         }
 
         m_currentBGM = name;
-        var volume = SystemGlobals.UserBgmVolume * 0.5f;
+        var volume = SystemGlobals.UserBgmVolume * MAX_VOLUME_BGM;
         AudioManager.Volume(AudioChannel.Bgm00, volume, 0.0f);
         AudioManager.PlayBGM(AudioChannel.Bgm00, name, AudioPlayMode.Loop);
     }
 
     public static void VolumeMainBgm(float volume, float time)
     {
-        var v = (SystemGlobals.UserBgmVolume) * 0.5f;
+        var v = (SystemGlobals.UserBgmVolume) * MAX_VOLUME_BGM;
         // The requested level is scaled by half the user setting, e.g. 0.5 at setting 1.0 gives
         // 0.25.
         AudioManager.Volume(AudioChannel.Bgm00, volume * v, time);
@@ -57,7 +57,7 @@ public class LionAudio
             return;
         }
         // Looping SEs share channel Bgm01 and use half the user SE volume.
-        var volume = SystemGlobals.UserSeVolume * 0.5f;
+        var volume = SystemGlobals.UserSeVolume * MAX_VOLUME_SE;
         AudioManager.Volume(AudioChannel.Bgm01, volume, 0.0f);
         AudioManager.PlayBGM(AudioChannel.Bgm01, name, AudioPlayMode.Loop);
     }
@@ -74,7 +74,7 @@ public class LionAudio
             return;
         }
         // The replay delay is zero, so this SE can be replayed on every call.
-        var volume = SystemGlobals.UserSeVolume * 0.5f;
+        var volume = SystemGlobals.UserSeVolume * MAX_VOLUME_SE;
         AudioManager.PlaySE(name, volume, 0f);
     }
 }

@@ -73,21 +73,21 @@ public class celltimebonus : MonoBehaviour {
 	}
 
 	private void SetTween02(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (112f, 112f, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween03();
 		};
 	}
 
 	private void SetTween03(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (112 * 1.2f, 112 * 1.2f, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH * 1.2f, BALLOON_HEIGHT * 1.2f, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween04();
 		};
 	}
 
 	private void SetTween04(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (112f, 112f, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			Destroy( gameObject );
 		};

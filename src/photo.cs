@@ -266,7 +266,7 @@ public class photo : MonoBehaviour
 			Vector3 wk = transform.localPosition;
 			// Speed and step both scale by 60 * deltaTime, so the drop matches a 60 fps frame
 			// rate: speed grows by 0.8 per 60 fps frame and the position moves by speed per frame.
-			m_dropspeed += 0.8f * 60 *Time.deltaTime;
+			m_dropspeed += C_DROP_G * 60 *Time.deltaTime;
 			wk.y -= m_dropspeed * 60 *Time.deltaTime;
 			// The tile stays invisible until it falls below y = 520.
 			if(wk.y<520 )

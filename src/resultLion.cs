@@ -45,7 +45,7 @@ public class resultLion : MonoBehaviour
 			m_sprite.transform.localPosition = m_basePosition;
 		// A one-frame tween back to the base position replaces any running step tween on the
 		// sprite, so a pending Jump or Moonsalto step does not carry on with a stale position.
-		TweenPosition.Begin( m_sprite.gameObject, 1f / 30, new Vector3( 0, -72, 0 ) );
+		TweenPosition.Begin( m_sprite.gameObject, 1f / 30, m_basePosition );
 		
 		switch( m_anim ) {
 		case anim.Jump: jump00(); break;
