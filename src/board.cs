@@ -249,16 +249,16 @@ public class board : MonoBehaviour {
 		if (m_phase != GamePhase.User)
 			return;
 		MouseListener listener = (MouseListener)sender;
-		Cell currentCellPot = MousePos2Cell(listener.CurrentPos, true);
-		if (currentCellPot == null)
+		Cell currentCellPos = MousePos2Cell(listener.CurrentPos, true);
+		if (currentCellPos == null)
 			return;
 		if (m_mouseCellPos0 == null) {
 			return;
 		}
 		Cell p0 = m_mouseCellPos0;
-		m_mouseCellPos0 = currentCellPot;
-		int dx = currentCellPot.x - p0.x;
-		int dy = currentCellPot.y - p0.y;
+		m_mouseCellPos0 = currentCellPos;
+		int dx = currentCellPos.x - p0.x;
+		int dy = currentCellPos.y - p0.y;
 		bool soundOn = true;
 		int max = Mathf.Max (Mathf.Abs (dx), Mathf.Abs (dy));
 		Cell 処理するcellPos = new Cell ();

@@ -165,7 +165,7 @@ public class cellpoint : MonoBehaviour {
 
 	private void SetTweenBonus01(){
 		Vector3 sc = new Vector3(64f, 48f, 0f );
-		TweenScale ts = TweenScale.Begin( m_bonus.gameObject, 0.13333334f, sc );
+		TweenScale.Begin( m_bonus.gameObject, 0.13333334f, sc );
 	}
 
 	void Update () {

@@ -29,9 +29,9 @@ public class celltimebonus : MonoBehaviour {
 		this.transform.localScale = new Vector3( 1f, 1f, 1f );
 
 
-		time t00 = GameObject.Find ("SpriteTimeGauge").GetComponent<time> ();
+		time timeGauge = GameObject.Find ("SpriteTimeGauge").GetComponent<time> ();
 
-		m_tgtPos = new Vector3 ( t00.GetBarTopX(), -436f, 0f );
+		m_tgtPos = new Vector3 ( timeGauge.GetBarTopX(), -436f, 0f );
 
 		float dist = Vector3.Distance( pos, m_tgtPos );
 

@@ -207,8 +207,7 @@ public class photo : MonoBehaviour
 		m_scale = 1.0f;
 		m_status = PhotoStatus.FadeOut;
 		transform.localScale = new Vector3( PHOTO_WIDTH * 0.5f, PHOTO_HEIGHT * 0.5f, 1.0f );
-		TweenScale tween;
-		tween = TweenScale.Begin(gameObject, 7.0f / 30, new Vector3( PHOTO_WIDTH * 2.0f, PHOTO_HEIGHT * 2.0f, 1.0f ) );
+		TweenScale tween = TweenScale.Begin(gameObject, 7.0f / 30, new Vector3( PHOTO_WIDTH * 2.0f, PHOTO_HEIGHT * 2.0f, 1.0f ) );
 		tween.onFinished += (UITweener sender) =>
 		{
 			m_status = PhotoStatus.Destroyed;

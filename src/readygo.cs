@@ -71,35 +71,35 @@ public class readygo : MonoBehaviour
 		{
 		case 0:
 			LionAudio.PlaySE("game_start");
-			TweenScale scaleTween = TweenScale.Begin(sprite_a.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
+			TweenScale.Begin(sprite_a.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
 			TweenAlpha.Begin(sprite_a.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 1:
-			scaleTween = TweenScale.Begin(sprite_b.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
+			TweenScale.Begin(sprite_b.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
 			TweenAlpha.Begin(sprite_b.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 2:
-			scaleTween = TweenScale.Begin(sprite_c.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
+			TweenScale.Begin(sprite_c.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
 			TweenAlpha.Begin(sprite_c.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 3:
-			scaleTween = TweenScale.Begin(sprite_d.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
+			TweenScale.Begin(sprite_d.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
 			TweenAlpha.Begin(sprite_d.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 4:
-			scaleTween = TweenScale.Begin(sprite_e.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
+			TweenScale.Begin(sprite_e.gameObject, 4.0f / 30, new Vector3(68f, 112f, 0));
 			TweenAlpha.Begin(sprite_e.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 5:
-			scaleTween = TweenScale.Begin(sprite_f.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
+			TweenScale.Begin(sprite_f.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
 			TweenAlpha.Begin(sprite_f.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 6:
-			scaleTween = TweenScale.Begin(sprite_g.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
+			TweenScale.Begin(sprite_g.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
 			TweenAlpha.Begin(sprite_g.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 7:
-			scaleTween = TweenScale.Begin(sprite_h.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
+			TweenScale.Begin(sprite_h.gameObject, 4.0f / 30, new Vector3(40f, 112f, 0));
 			TweenAlpha.Begin(sprite_h.gameObject, 4.0f / 30, 1.0f);
 			break;
 		case 8:
@@ -117,7 +117,7 @@ public class readygo : MonoBehaviour
 			sprite_h.alpha = 0.0f;
 			sprite_i.alpha = 1.0f;
 
-			scaleTween = TweenScale.Begin(sprite_i.gameObject, 4.0f / 30, new Vector3(448f, 224f, 0));
+			TweenScale scaleTween = TweenScale.Begin(sprite_i.gameObject, 4.0f / 30, new Vector3(448f, 224f, 0));
 			scaleTween.onFinished += (UITweener sender) =>
 			{
 				setScaleAlphaGo();

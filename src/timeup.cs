@@ -32,8 +32,8 @@ public class timeup : MonoBehaviour
 		// the bounce.
 		m_sprite.transform.localScale = new Vector3(IMAGE_WIDTH * 2f, 0f, 1f);
 
-		Vector3 pos = new Vector3(IMAGE_WIDTH * 0.8f, IMAGE_HEIGHT * 1.4f, 1f);
-		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.3f, pos);
+		Vector3 scale = new Vector3(IMAGE_WIDTH * 0.8f, IMAGE_HEIGHT * 1.4f, 1f);
+		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.3f, scale);
 		ts.onFinished += delegate ( UITweener sender )
 		{
 			popup01();
@@ -42,8 +42,8 @@ public class timeup : MonoBehaviour
 
 	void popup01()
 	{
-		Vector3 pos = new Vector3(IMAGE_WIDTH, IMAGE_HEIGHT, 1f);
-		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.1f, pos);
+		Vector3 scale = new Vector3(IMAGE_WIDTH, IMAGE_HEIGHT, 1f);
+		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.1f, scale);
 		ts.onFinished += delegate ( UITweener sender )
 		{
 			popup02();
@@ -52,8 +52,8 @@ public class timeup : MonoBehaviour
 
 	void popup02()
 	{
-		Vector3 pos = new Vector3(IMAGE_WIDTH * 0.9f, IMAGE_HEIGHT * 1.2f, 1f);
-		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.1f, pos);
+		Vector3 scale = new Vector3(IMAGE_WIDTH * 0.9f, IMAGE_HEIGHT * 1.2f, 1f);
+		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 0.1f, scale);
 		ts.onFinished += delegate ( UITweener sender )
 		{
 			popup03();
@@ -62,8 +62,8 @@ public class timeup : MonoBehaviour
 
 	void popup03()
 	{
-		Vector3 pos = new Vector3(IMAGE_WIDTH, IMAGE_HEIGHT, 1f);
-		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 1f / 6f, pos);
+		Vector3 scale = new Vector3(IMAGE_WIDTH, IMAGE_HEIGHT, 1f);
+		TweenScale ts = TweenScale.Begin(m_sprite.gameObject, 1f / 6f, scale);
 		ts.onFinished += delegate ( UITweener sender )
 		{
 			onFinished();
