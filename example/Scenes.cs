@@ -1,6 +1,6 @@
 // The host's part: builds the scenes and prefabs that Unity would load from the game's scene files,
-// with just the objects and components that the scripts look up or that a component needs
-// (../shared/scenes.md), their fields set as the inspector would. Nothing is drawn.
+// with just the objects and components that the scripts look up or that a component needs, their
+// fields set as the inspector would. Nothing is drawn.
 using System;
 using UnityEngine;
 

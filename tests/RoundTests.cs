@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-7: a round on sceneGame, its pause menu and its result on sceneResult.
+// A round on sceneGame, its pause menu and its result on sceneResult.
 public class RoundTests : Play
 {
 	static int Points { get { return Find<point>( "Point" ).Point; } }

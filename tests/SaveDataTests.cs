@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 14 (SystemGlobals through PlayerPrefs) and the result rules of resultCalc that job 7 rests on.
+// Save data (SystemGlobals through PlayerPrefs) and the result rules of resultCalc that the result screen rests on.
 public class SaveDataTests : Play
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4 and 8-13: the screens around a round, played through the example's commands.
+// The screens around a round, played through the example's commands.
 public class ScreenTests : Play
 {
 	[Fact]
