@@ -113,32 +113,32 @@ public class cellpoint : MonoBehaviour {
 		m_balloon.alpha = 0f;
 
 		// Delay of about 10 frames at 60 fps before the pop-up appears.
-		m_wait = 0.166666666666f;
+		m_wait = 10f / 60;
 		m_phase = phase.WAIT;
 	}
 
 	private void SetTweenNum00(){
 		Vector3 v = m_nums.transform.localPosition;
 		v.y = 40f;
-		TweenPosition tp = TweenPosition.Begin( m_nums.gameObject, 0.13333334f, v );
+		TweenPosition tp = TweenPosition.Begin( m_nums.gameObject, 4f / 30, v );
 		tp.onFinished += (UITweener sender) => {
 			SetTweenNum01();
 		};
-		TweenAlpha.Begin( m_num1.gameObject, 0.13333334f, 1f );
-		TweenAlpha.Begin( m_num2.gameObject, 0.13333334f, 1f );
-		TweenAlpha.Begin( m_num3.gameObject, 0.13333334f, 1f );
+		TweenAlpha.Begin( m_num1.gameObject, 4f / 30, 1f );
+		TweenAlpha.Begin( m_num2.gameObject, 4f / 30, 1f );
+		TweenAlpha.Begin( m_num3.gameObject, 4f / 30, 1f );
 		// The fourth digit fades in only when there is a thousands digit; below 1000 it stays
 		// hidden.
 		if( m_point >= 1000 ){
-			TweenAlpha.Begin( m_num4.gameObject, 0.13333334f, 1f );
+			TweenAlpha.Begin( m_num4.gameObject, 4f / 30, 1f );
 		}
 		if( m_fever ){
 			m_balloon.alpha = 1f;
 			m_balloon.transform.localScale = new Vector3(0f, 0f, 0f );
-			TweenScale ts = TweenScale.Begin( m_balloon.gameObject, 0.26666668f, new Vector3(256f, 256f, 0f ) );
+			TweenScale ts = TweenScale.Begin( m_balloon.gameObject, 8f / 30, new Vector3(256f, 256f, 0f ) );
 			ts.onFinished += (UITweener sender) => {
-				TweenAlpha.Begin( m_balloon.gameObject, 0.13333334f, 0f );
-				TweenScale.Begin( m_balloon.gameObject, 0.13333334f, new Vector3(384f, 384f, 0f ) );
+				TweenAlpha.Begin( m_balloon.gameObject, 4f / 30, 0f );
+				TweenScale.Begin( m_balloon.gameObject, 4f / 30, new Vector3(384f, 384f, 0f ) );
 			};
 		}
 	}
@@ -146,7 +146,7 @@ public class cellpoint : MonoBehaviour {
 	private void SetTweenNum01(){
 		Vector3 v = m_nums.transform.localPosition;
 		v.y = 0f;
-		TweenPosition.Begin( m_nums.gameObject, 0.13333334f, v );
+		TweenPosition.Begin( m_nums.gameObject, 4f / 30, v );
 
 		point p = GameObject.Find ("Point").GetComponent<point> ();
 		// Points are added when the rise ends, not when the pop-up is created; fever doubles them.
@@ -157,7 +157,7 @@ public class cellpoint : MonoBehaviour {
 		m_bonus.alpha = 1f;
 		m_bonus.transform.localScale = Vector3.zero;
 		Vector3 sc = new Vector3(128f, 96f, 0f );
-		TweenScale ts = TweenScale.Begin( m_bonus.gameObject, 0.13333334f, sc );
+		TweenScale ts = TweenScale.Begin( m_bonus.gameObject, 4f / 30, sc );
 		ts.onFinished += (UITweener sender) => {
 			SetTweenBonus01();
 		};
@@ -165,7 +165,7 @@ public class cellpoint : MonoBehaviour {
 
 	private void SetTweenBonus01(){
 		Vector3 sc = new Vector3(64f, 48f, 0f );
-		TweenScale.Begin( m_bonus.gameObject, 0.13333334f, sc );
+		TweenScale.Begin( m_bonus.gameObject, 4f / 30, sc );
 	}
 
 	void Update () {

@@ -47,7 +47,7 @@ public class celltimebonus : MonoBehaviour {
 		m_balloon.alpha = 0f;
 		m_balloon.transform.localScale = new Vector3( 0f, 0f, 1f ) ;
 
-		TweenScale ts = TweenScale.Begin (m_watch.gameObject, 0.166666666666f, new Vector3 (192f, 192f, 1f));
+		TweenScale ts = TweenScale.Begin (m_watch.gameObject, 10f / 60, new Vector3 (192f, 192f, 1f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween00();
 		};
@@ -66,28 +66,28 @@ public class celltimebonus : MonoBehaviour {
 	private void SetTween01(){
 		m_watch.alpha = 0f;
 		m_balloon.alpha = 1f;
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (224f, 224f, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 4f / 30, new Vector3 (224f, 224f, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween02();
 		};
 	}
 
 	private void SetTween02(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 4f / 30, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween03();
 		};
 	}
 
 	private void SetTween03(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH * 1.2f, BALLOON_HEIGHT * 1.2f, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 4f / 30, new Vector3 (BALLOON_WIDTH * 1.2f, BALLOON_HEIGHT * 1.2f, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			SetTween04();
 		};
 	}
 
 	private void SetTween04(){
-		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 0.13333334f, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
+		TweenScale ts = TweenScale.Begin (m_balloon.gameObject, 4f / 30, new Vector3 (BALLOON_WIDTH, BALLOON_HEIGHT, 0f));
 		ts.onFinished += ( UITweener sender ) => {
 			Destroy( gameObject );
 		};
